@@ -53,8 +53,6 @@ public class TriggerFueraZona : MonoBehaviour {
 		// The respawn comes 1 s after the fall, and the particles are removed 2 s later, 3 s in
 		// all.
 		yield return new WaitForSeconds (1f);
-		// Buscamos que objetivos hay para la camara <trackingtargets>
-		FindObjectOfType <Camara> ().FindTargets();
 		// Vuelve a movers
 		FindObjectOfType <Camara> ().active = true;
 
@@ -73,6 +71,8 @@ public class TriggerFueraZona : MonoBehaviour {
 			// Lo mismo pero con la IA
 			player.GetComponent <IA>().Respawn (GameObject.FindGameObjectWithTag ("spawnPointSat").transform.position, 10);
 		}
+		// Buscamos que objetivos hay para la camara <trackingtargets>
+		FindObjectOfType <Camara> ().FindTargets();
 		// Otr wait for seconds de 2 para destruir las particulas, mientras se produce el resto de la transicion
 		yield return new WaitForSeconds (2f);
 		Destroy (g.gameObject);

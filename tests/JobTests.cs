@@ -329,8 +329,11 @@ public class JobTests
         var paused = camera.position;
         Host.Wait(0.5f);
         Assert.Equal(paused, camera.position);
-        Host.Wait(3);
-        Assert.True(camera.position.x < paused.x - 1);
+        Host.Wait(4);
+        var players = GameObject.FindGameObjectsWithTag("Player");
+        Assert.Equal(4, players.Length);
+        var centre = players.Aggregate(Vector3.zero, (sum, p) => sum + p.transform.position) / 4;
+        Assert.True(((Vector2)camera.position - (Vector2)centre).magnitude < 0.5f);
     }
 
     [Fact] // job 13
