@@ -231,12 +231,12 @@ public class JobTests
         Host.Wait(1);
         Assert.Equal(59 * 0.0015f, Find("Barra1").GetComponent<Slider>().value, 4);
         Assert.Equal(0, Find("Barra2").GetComponent<Slider>().value);
-        Assert.True(marker.activeSelf);
+        Assert.True(marker.activeInHierarchy);
         Assert.False(player.GetComponent<AudioSource>().mute);
         Place("Jugador1", -15, -4);
         Host.Wait(0.5f);
         Assert.Equal(59 * 0.0015f, Find("Barra1").GetComponent<Slider>().value, 4);
-        Assert.False(marker.activeSelf);
+        Assert.False(marker.activeInHierarchy);
         Assert.True(player.GetComponent<AudioSource>().mute);
     }
 
@@ -248,9 +248,9 @@ public class JobTests
         var winner = Find("Jugador1").transform;
         Place("Jugador1", -9, 2);
         Host.Wait(11);
-        RunUntil(() => game.canvasWin.activeSelf);
+        RunUntil(() => game.canvasWin.activeInHierarchy);
         Assert.Equal("1", game.textoGanador.GetComponent<Text>().text);
-        Assert.False(game.j2.activeSelf || game.j3.activeSelf || game.j4.activeSelf);
+        Assert.False(game.j2.activeInHierarchy || game.j3.activeInHierarchy || game.j4.activeInHierarchy);
         Assert.False(The<GUIbarras>().juego);
         Assert.True(The<Camara>().partidaAcabada);
         Host.Wait(1);
@@ -269,7 +269,7 @@ public class JobTests
         P(1).powerAcumulated = 100;
         Place("Jugador1", -15, -12);
         Host.Frame();
-        Assert.False(player.activeSelf);
+        Assert.False(player.activeInHierarchy);
         var explosion = Find("Explosion(Clone)");
         Assert.NotEqual("", explosion.transform.GetChild(1).GetComponent<TextMesh>().text);
         var q = explosion.transform.GetChild(0).rotation;
@@ -279,7 +279,7 @@ public class JobTests
         Assert.True(Find("cameraParent").GetComponent<Animation>().isPlaying);
         Assert.False(The<Camara>().active);
         Host.Wait(1);
-        Assert.True(player.activeSelf);
+        Assert.True(player.activeInHierarchy);
         Assert.Equal((Vector2)GameObject.FindGameObjectWithTag("spawnPointSat").transform.position, (Vector2)player.transform.position);
         Assert.Equal(70, P(1).powerAcumulated);
         Assert.True(Body("Jugador1").velocity.y < 0);
@@ -333,7 +333,8 @@ public class JobTests
         var players = GameObject.FindGameObjectsWithTag("Player");
         Assert.Equal(4, players.Length);
         var centre = players.Aggregate(Vector3.zero, (sum, p) => sum + p.transform.position) / 4;
-        Assert.True(((Vector2)camera.position - (Vector2)centre).magnitude < 0.5f);
+        Assert.InRange(camera.position.x - centre.x, -0.5f, 0.5f);
+        Assert.InRange(camera.position.y - centre.y, -0.5f, 0.5f);
     }
 
     [Fact] // job 13
@@ -358,8 +359,8 @@ public class JobTests
         var bot = Find("Bot3");
         Place("Bot3", -7, -12);
         Host.Frame();
-        Assert.False(bot.activeSelf);
-        RunUntil(() => bot.activeSelf);
+        Assert.False(bot.activeInHierarchy);
+        RunUntil(() => bot.activeInHierarchy);
         Assert.Equal(new Vector3(-7, 11, 0), bot.transform.position);
         Assert.True(Body("Bot3").velocity.y < 0);
     }

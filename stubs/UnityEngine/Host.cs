@@ -73,13 +73,13 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             (Input.down, Input.pressed) = (Input.pressed, Input.down);
             Input.pressed.Clear();
-            foreach (var b in Behaviours().Where(b => !b.started))
+            foreach (var b in Components<MonoBehaviour>().Where(b => !b.started))
             {
                 b.started = true;
                 Send(b, "Start");
             }
             Physics();
-            foreach (var b in Behaviours().Where(b => b.started)) Send(b, "Update");
+            foreach (var b in Components<MonoBehaviour>().Where(b => b.started)) Send(b, "Update");
             foreach (var c in coroutines.ToList())
                 if (coroutines.Contains(c) && Time.time >= c.wakeAt - 1e-4f && !c.Step()) coroutines.Remove(c);
             foreach (var g in toDestroy) Remove(g);
@@ -97,9 +97,6 @@ namespace UnityEngine
         }
 
         static bool Alive(Component c) => !c.gameObject.destroyed && c.gameObject.activeInHierarchy;
-
-        static List<MonoBehaviour> Behaviours() =>
-            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 
         static void Physics()
         {
@@ -128,7 +125,7 @@ namespace UnityEngine
             overlaps = now;
         }
 
-        static List<T> Components<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
+        internal static List<T> Components<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
 
         static void Send(Collider a, Collider b, string message, object toA, object toB)
         {

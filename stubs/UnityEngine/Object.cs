@@ -18,7 +18,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            GameObject copy = Clone(original as GameObject ?? ((Component)(Object)original).gameObject, null, map);
+            GameObject copy = Clone(original as GameObject, null, map);
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
             copy.transform.position = position;
@@ -71,8 +71,7 @@ namespace UnityEngine
             if (o is GameObject g) Host.toDestroy.Add(g);
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Host.Components<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -90,7 +89,6 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
@@ -126,7 +124,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public bool CompareTag(string tag) => gameObject.tag == tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
@@ -144,7 +141,6 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : value - parent.position;
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform p)

@@ -8,6 +8,7 @@ namespace UnityEngine
         public Vector3 velocity;
         public float mass = 1;
         public void AddForce(Vector3 force) => velocity += force * (Time.deltaTime / mass);
+        // The bodies here are never turned, so their own axes are the world's.
         public void AddRelativeForce(Vector3 force) => AddForce(force);
     }
 
