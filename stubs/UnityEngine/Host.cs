@@ -40,6 +40,7 @@ namespace UnityEngine
         public static void Open(string name)
         {
             Time.timeScale = 1;
+            Time.clock = 0;
             Input.pressed.Clear();
             Input.axes.Clear();
             Load(name);
@@ -70,7 +71,7 @@ namespace UnityEngine
         {
             frames++;
             Time.deltaTime = Time.timeScale / 60f;
-            Time.time += Time.deltaTime;
+            Time.clock += Time.timeScale / 60.0;
             (Input.down, Input.pressed) = (Input.pressed, Input.down);
             Input.pressed.Clear();
             foreach (var b in Components<MonoBehaviour>().Where(b => !b.started))
@@ -81,7 +82,7 @@ namespace UnityEngine
             Physics();
             foreach (var b in Components<MonoBehaviour>().Where(b => b.started)) Send(b, "Update");
             foreach (var c in coroutines.ToList())
-                if (coroutines.Contains(c) && Time.time >= c.wakeAt - 1e-4f && !c.Step()) coroutines.Remove(c);
+                if (coroutines.Contains(c) && Time.clock >= c.wakeAt - 1e-6 && !c.Step()) coroutines.Remove(c);
             foreach (var g in toDestroy) Remove(g);
             toDestroy.Clear();
             if (sceneToLoad != null) Load(sceneToLoad);

@@ -65,7 +65,8 @@ namespace UnityEngine
     public static class Time
     {
         // Scaled seconds since the game started, and the scaled length of this frame.
-        public static float time { get; internal set; }
+        public static float time => (float)clock;
+        internal static double clock;
         public static float deltaTime { get; internal set; }
         public static float timeScale = 1;
     }

@@ -166,7 +166,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal float wakeAt;
+        internal double wakeAt;
 
         // Runs the routine to its next yield; false once it has ended.
         internal bool Step()
@@ -180,7 +180,7 @@ namespace UnityEngine
                 Console.WriteLine(e);
                 return false;
             }
-            wakeAt = Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0);
+            wakeAt = Time.clock + (routine.Current is WaitForSeconds w ? w.seconds : 0);
             return true;
         }
     }
