@@ -42,6 +42,22 @@ public static class Scenes
         box.size = new Vector3(width, height, 20);
     }
 
+    // A Player-tagged body at its corner of the arena.
+    static GameObject Body(string name, int n)
+    {
+        var g = Make(name + n, corners[n - 1, 0], corners[n - 1, 1], tag: "Player");
+        g.AddComponent<Rigidbody>();
+        g.AddComponent<SphereCollider>().radius = 1;
+        return g;
+    }
+
+    static GameController Controller()
+    {
+        var gc = Make("GameController").AddComponent<GameController>();
+        gc.particulasDeDestaque = Host.Prefab(Make("Destaque"));
+        return gc;
+    }
+
     static void Menu()
     {
         var menu = Make("MainMenu").AddComponent<MainMenu>();
@@ -67,9 +83,7 @@ public static class Scenes
         var players = new GameObject[4];
         for (int n = 1; n <= 4; n++)
         {
-            var p = players[n - 1] = Make("Jugador" + n, corners[n - 1, 0], corners[n - 1, 1], tag: "Player");
-            p.AddComponent<Rigidbody>();
-            p.AddComponent<SphereCollider>().radius = 1;
+            var p = players[n - 1] = Body("Jugador", n);
             var sound = p.AddComponent<AudioSource>();
             sound.clip = Clip("zona" + n);
             sound.mute = true;
@@ -86,8 +100,7 @@ public static class Scenes
             player.powerIndicator = power;
         }
 
-        var gc = Make("GameController").AddComponent<GameController>();
-        gc.particulasDeDestaque = Host.Prefab(Make("Destaque"));
+        var gc = Controller();
         gc.canvasWin = Make("CanvasWin");
         gc.textoGanador = Make("TextoGanador", parent: gc.canvasWin.transform);
         gc.textoGanador.AddComponent<Text>();
@@ -145,14 +158,8 @@ public static class Scenes
 
     static void Ia()
     {
-        for (int n = 1; n <= 4; n++)
-        {
-            var bot = Make("Bot" + n, corners[n - 1, 0], corners[n - 1, 1], tag: "Player");
-            bot.AddComponent<Rigidbody>();
-            bot.AddComponent<SphereCollider>().radius = 1;
-            bot.AddComponent<IA>();
-        }
-        Make("GameController").AddComponent<GameController>().particulasDeDestaque = Host.Prefab(Make("Destaque"));
+        for (int n = 1; n <= 4; n++) Body("Bot", n).AddComponent<IA>();
+        Controller();
         PlayArea(CameraRig());
         Make("SpawnPoint", -7, 11, tag: "spawnPointSat");
     }

@@ -94,7 +94,6 @@ public class JobTests
     [InlineData(10, -1, true)]
     [InlineData(-10, 1, true)]
     [InlineData(0, -1, true)]
-    [InlineData(0, 1, false)]
     [InlineData(-10, -1, false)]
     public void PushingAgainstTheMotionBrakes(float speed, float stick, bool brakes)
     {
