@@ -130,8 +130,8 @@ public class GUIbarras : MonoBehaviour
     }
 
     /// <summary>
-    /// Checked in order 1 to 4 every frame. Bars stop filling once juego is false, but a full bar
-    /// stays at 1, so Winner keeps being called.
+    /// Checked in order 1 to 4 every frame; the first full bar wins. Bars stop filling once juego is
+    /// false, but a full bar stays at 1, so Winner keeps being called for the same player.
     /// </summary>
     public void WinCondition()
     {
@@ -140,15 +140,15 @@ public class GUIbarras : MonoBehaviour
             FindObjectOfType<GameController>().Winner(1);
         }
 
-        if (barra2.value >= 1)
+        else if (barra2.value >= 1)
         {
             FindObjectOfType<GameController>().Winner(2);
         }
-        if (barra3.value >= 1)
+        else if (barra3.value >= 1)
         {
             FindObjectOfType<GameController>().Winner(3);
         }
-        if (barra4.value >= 1)
+        else if (barra4.value >= 1)
         {
             FindObjectOfType<GameController>().Winner(4);
         }

@@ -21,6 +21,7 @@ public class IA : MonoBehaviour
     private bool mover = true;
     private bool charged = false;
     private bool canCharge = true;
+    private int aturdimientos = 0;
 
 
 
@@ -99,7 +100,8 @@ public class IA : MonoBehaviour
     {
 
         mover = false;
-        // Each stun ends on its own timer, so an earlier, shorter stun can end a later one early.
+        // Each stun runs its own timer; movement comes back when the last running one ends.
+        aturdimientos++;
         StartCoroutine(cronoToStund(tiempo));
 
 
@@ -109,11 +111,13 @@ public class IA : MonoBehaviour
     {
 
         gameObject.SetActive(true);
+        StartCoroutine(GetNewTarget());
 
         rb.velocity = Vector3.zero;
 
         transform.position = toGo;
         mover = true;
+        aturdimientos = 0;
 
         // Nothing stops powerAcumulated from going below zero here.
         powerAcumulated -= 30;
@@ -132,7 +136,7 @@ public class IA : MonoBehaviour
         }
         if (sp == 3)
         {
-            rb.AddForce(new Vector2(500, 100));
+            rb.AddForce(new Vector2(-500, 100));
         }
         if (sp == 10)
         {
@@ -149,7 +153,8 @@ public class IA : MonoBehaviour
     {       
             yield return new WaitForSeconds(t);
 
-            mover = true;        
+            aturdimientos--;
+            mover = aturdimientos == 0;
 
     }
 
@@ -172,7 +177,7 @@ public class IA : MonoBehaviour
     IEnumerator CronoToStopCharge()
     {
         yield return new WaitForSeconds(0.3f);
-        mover = true;
+        mover = aturdimientos == 0;
         charged = false;
         rb.velocity = new Vector2(0,0);
     }

@@ -16,12 +16,13 @@ public class Player : MonoBehaviour {
 	private bool charged = false;
 	private bool canCharge = true;
 	private bool ganador = false;
+	private int aturdimientos = 0;
 
 	// Use this for initialization
 	void Start () {
 		rb = GetComponent <Rigidbody> ();
-		// Drains stamina once per second for the lifetime of this object; the coroutine is never
-		// stopped.
+		// Drains stamina once per second; deactivation stops the coroutine, so Respawn starts it
+		// again.
 		StartCoroutine (reduccionPeriodicaStamina (1));
 	}
 
@@ -180,7 +181,7 @@ public class Player : MonoBehaviour {
 			// Calculo el atan para la rotacion
 			joyAngle = Mathf.Atan2(movimientoX, movimientoY);
 			// Rotar el Antifaz
-			transform.GetChild (0).transform.GetChild (0).gameObject.transform.rotation = new Quaternion (transform.rotation.x, transform.rotation.y, -joyAngle, transform.rotation.w);
+			transform.GetChild (0).transform.GetChild (0).gameObject.transform.rotation = Quaternion.AngleAxis (-joyAngle * Mathf.Rad2Deg, Vector3.forward);
 		}else {
 			// While dashing or stunned the cap doubles to ±100, which lets knockbacks go beyond
 			// normal walking speed.
@@ -268,27 +269,30 @@ public class Player : MonoBehaviour {
 
 	// Je añadido todas estas funciones que ahora explico, esta anterior paraliza y la suya corutina del reloj
 	public void Paralizar (float tiempo){
-		// Each call starts its own timer, and the first one to finish re-enables movement even if
-		// a longer stun is still running.
+		// Each call starts its own timer; movement comes back when the last running one ends.
 		mover = false;
+		aturdimientos++;
 		StartCoroutine (cronoToStund (tiempo));
 	}
 
 	// Cuando el player es atontado espera el tiempo indicado y vuelve a mover XD
 	IEnumerator cronoToStund (float t){
 		yield return new WaitForSeconds (t);
-		mover = true;
+		aturdimientos--;
+		mover = aturdimientos == 0;
 	}
 	// Respawn, cuando salen al vacio
 	public void Respawn (Vector2 toGo, int sp){
 		// Activamos el componente
 		gameObject.SetActive(true);
+		StartCoroutine (reduccionPeriodicaStamina (1));
 		// Le elimino todo su movimiento
 		rb.velocity = Vector3.zero;
 		// Restablece su posicion
 		transform.position = toGo;
 		// Ya puede mover el player restablecido
 		mover = true;
+		aturdimientos = 0;
 		// Al hacer Respawn siempre quitaremos tambien las caracteristicas del power
 		charged = false;
 		// Ya puede Cargar denuevo.
@@ -311,7 +315,7 @@ public class Player : MonoBehaviour {
 		}
 
 		if (sp == 3) {
-			rb.AddForce (new Vector2 (500, 100));
+			rb.AddForce (new Vector2 (-500, 100));
 		}
 
 		if (sp == 10) {
@@ -324,7 +328,7 @@ public class Player : MonoBehaviour {
 		// After 0.3 s the charge ends with a full stop, and stamina drops to 0, which Update turns
 		// into 1.
 		yield return new WaitForSeconds(0.3f);
-		mover = true;
+		mover = aturdimientos == 0;
 		charged = false;
 		// La fuerza de la carga termina y el player choca con su velocidad normal XD, vale, el player se queda parado antes de seguir movimiento, 0.3 segundos tan solo, por jugabilidad
 		rb.velocity = new Vector2 (0, 0);

@@ -176,7 +176,11 @@ public class JobTests
         Assert.Equal(1, Time.timeScale);
         Assert.Null(Find("Destaque(Clone)"));
         Assert.False(P(2).mover);
-        Host.Wait(1);
+        // A shorter stun inside it, as a satellite's, does not end it early.
+        P(2).Paralizar(0.2f);
+        Host.Wait(0.5f);
+        Assert.False(P(2).mover);
+        Host.Wait(0.5f);
         Assert.True(P(2).mover);
         The<GameController>().SlownMotion();
         Assert.Equal(0.3f, Time.timeScale);
@@ -205,8 +209,8 @@ public class JobTests
         Assert.Equal(2.8f * times, Body("Jugador2").velocity.x, 2);
     }
 
-    [Fact] // two charged players: both stunned, neither thrown
-    public void TwoChargedPlayersKeepTheirSpeed()
+    [Fact] // two charged players: both stunned 1.2 s past the end of the charge, neither thrown
+    public void TwoChargedPlayersKeepTheirSpeedAndStayStunned()
     {
         OpenArenaAfterCountdown();
         Place("Jugador1", -10, -4);
@@ -218,6 +222,10 @@ public class JobTests
         RunUntil(() => Time.timeScale < 1);
         Assert.Equal(28, Body("Jugador1").velocity.x, 3);
         Assert.Equal(-14, Body("Jugador2").velocity.x, 3);
+        Host.Wait(1);
+        Assert.False(P(1).mover || P(2).mover);
+        Host.Wait(0.7f);
+        Assert.True(P(1).mover && P(2).mover);
     }
 
     [Fact] // job 8
@@ -285,6 +293,7 @@ public class JobTests
         Assert.True(The<Camara>().active);
         Host.Wait(2);
         Assert.Null(Find("Explosion(Clone)"));
+        Assert.Equal(66, P(1).powerAcumulated);
         // With the satellite past the right edge, the player comes back at x = -15.
         var satellite = Find("Satelite(Clone)");
         satellite.GetComponent<SateScript>().screenLimitRight = 100;
