@@ -209,7 +209,7 @@ public class JobTests
         Assert.Equal(2.8f * times, Body("Jugador2").velocity.x, 2);
     }
 
-    [Fact] // two charged players: both stunned 1.2 s past the end of the charge, neither thrown
+    [Fact] // two charged players: both stunned 1.2 s, past the end of the charge, neither thrown
     public void TwoChargedPlayersKeepTheirSpeedAndStayStunned()
     {
         OpenArenaAfterCountdown();
