@@ -38,7 +38,7 @@ public class TriggerFueraZona : MonoBehaviour {
 
 	// Instancia el particulas explosion y selecciona una frase aleatoria del array frases par el texto de la antena
 	void SalidaPlayer (Vector3 pos, GameObject player){
-		GameObject a = Instantiate (particulasExplosion,pos,Quaternion.identity) as GameObject;
+		GameObject a = Instantiate (particulasExplosion,pos,Quaternion.identity);
 		// Child 0 of the explosion is turned to face the antenna; child 1 must hold a TextMesh.
 		a.transform.GetChild(0).LookAt(antena.transform);
 		// The int range excludes the max, so every phrase, the last included, can be chosen.
