@@ -51,8 +51,7 @@ public class Player : MonoBehaviour {
 			if (Input.GetKeyDown ("joystick button 0")) {
 				// The int overload of Random.Range excludes the max, so this loads scene 1, 2 or
 				// 3, never the menu at 0.
-				int b = Random.Range (1, 4);
-				Application.LoadLevel (b);		
+				Application.LoadLevel (Random.Range (1, 4));		
 			} 
 		}
 

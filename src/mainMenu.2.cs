@@ -10,8 +10,7 @@ public class mainMenu : MonoBehaviour {
 		// El salto de este menu a los levels
 		if (Input.GetKeyDown ("joystick button 0")) {					
 			// The int Range gives scene 1, 2 or 3, never 0.
-			int b = Random.Range (1, 4);
-			Application.LoadLevel (b);		
+			Application.LoadLevel (Random.Range (1, 4));		
 		} 
 	}
 }
