@@ -1,5 +1,5 @@
-// One test a job of shared/JOBS.md, through the example's scenes and the engine stand-in's frame loop,
-// then the rules they rest on.
+// One test for each thing the game does, through the example's scenes and the engine stand-in's
+// frame loop, then the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
     static void Open(string scene)
     {
@@ -34,7 +34,7 @@ public class JobTests
         Assert.True(done());
     }
 
-    [Fact] // job 1
+    [Fact]
     public void MenuPlayLoadsLevel01ByClickOrButton()
     {
         Open("menu");
@@ -47,7 +47,7 @@ public class JobTests
         Assert.Equal("01", Host.Scene);
     }
 
-    [Fact] // job 2
+    [Fact]
     public void TitleButtonLoadsALevelFromOneToThree()
     {
         Open("title");
@@ -56,7 +56,7 @@ public class JobTests
         Assert.Contains(Host.Scene, new[] { "01", "02", "03" });
     }
 
-    [Fact] // job 3
+    [Fact]
     public void CountdownHoldsPlayersUntilSmash()
     {
         Open("01");
@@ -74,7 +74,7 @@ public class JobTests
         Assert.True(Body("Jugador1").velocity.x > 0);
     }
 
-    [Fact] // job 4
+    [Fact]
     public void StickPushesThePlayerUpToFiftyAnAxisAndTheBodyFollows()
     {
         OpenArenaAfterCountdown();
@@ -106,7 +106,7 @@ public class JobTests
         Assert.Equal(speed + stick * push / 3600, rb.velocity.x, 3);
     }
 
-    [Fact] // job 5
+    [Fact]
     public void PowerGrowsByFourStaysWithinLimitsDrainsAndFillsTheIndicator()
     {
         Open("01");
@@ -130,7 +130,7 @@ public class JobTests
         Assert.False(indicator.isPlaying);
     }
 
-    [Fact] // job 6
+    [Fact]
     public void DashFollowsTheStickStopsAfterAMomentAndCoolsDown()
     {
         OpenArenaAfterCountdown();
@@ -161,7 +161,7 @@ public class JobTests
         Assert.Equal(28, rb.velocity.x, 3);
     }
 
-    [Fact] // job 7
+    [Fact]
     public void FasterPlayerStunsAndThrowsTheOtherInSlowMotion()
     {
         OpenArenaAfterCountdown();
@@ -228,7 +228,7 @@ public class JobTests
         Assert.True(P(1).mover && P(2).mover);
     }
 
-    [Fact] // job 8
+    [Fact]
     public void StandingInTheZoneFillsOwnBarShowsMarkerAndUnmutes()
     {
         Open("01");
@@ -247,7 +247,7 @@ public class JobTests
         Assert.True(player.GetComponent<AudioSource>().mute);
     }
 
-    [Fact] // job 9
+    [Fact]
     public void FullBarWinsClosesInAndTheButtonStartsANewLevel()
     {
         Open("01");
@@ -268,7 +268,7 @@ public class JobTests
         Assert.Contains(Host.Scene, new[] { "01", "02", "03" });
     }
 
-    [Fact] // job 10
+    [Fact]
     public void FallenPlayerExplodesThenRespawnsUnderTheSatellite()
     {
         Open("01");
@@ -303,7 +303,7 @@ public class JobTests
         Assert.Equal(-15, player.transform.position.x);
     }
 
-    [Fact] // job 11
+    [Fact]
     public void SatelliteCrossesIsReplacedAndPushesPlayersDown()
     {
         Open("01");
@@ -323,7 +323,7 @@ public class JobTests
         Assert.InRange(next.transform.position.x, -21, -15);
     }
 
-    [Fact] // job 12
+    [Fact]
     public void CameraFollowsThePlayersAndPausesWhileOneExplodes()
     {
         OpenArenaAfterCountdown();
@@ -345,7 +345,7 @@ public class JobTests
         Assert.InRange(camera.position.y - centre.y, -0.5f, 0.5f);
     }
 
-    [Fact] // job 13
+    [Fact]
     public void BotsChaseHitAndRespawn()
     {
         Random.InitState(13);
@@ -373,7 +373,7 @@ public class JobTests
         Assert.True(Body("Bot3").velocity.y < 0);
     }
 
-    [Fact] // job 14
+    [Fact]
     public void MusicPlaysOneOfItsClips()
     {
         Open("01");
@@ -382,7 +382,7 @@ public class JobTests
         Assert.Contains(music.GetComponent<AudioSource>().clip, music.GetComponent<RandonSound>().sonidos);
     }
 
-    [Fact] // job 15
+    [Fact]
     public void PlayerTextFadesOutAndInBetweenItsTurningPoints()
     {
         Open("01");
